@@ -1,0 +1,5 @@
+using UnityEngine;
+
+class scr_enemy_base : MonoBehaviour {
+    public Camera playerCamera;
+}
