@@ -21,8 +21,8 @@ static class Program
         if (Application.loadedLevelName != "01-Game") return;
         scr_bossManager boss = Game();
         Run(3f);
-        Console.WriteLine("{0}: game infos {1}", Application.loadedLevelName, Object.FindObjectsOfType(typeof(gameInfo)).Length);
-        foreach (scr_horse horse in Object.FindObjectsOfType(typeof(scr_horse)))
+        Console.WriteLine("{0}: game infos {1}", Application.loadedLevelName, Found<gameInfo>().Length);
+        foreach (scr_horse horse in Found<scr_horse>())
             Console.WriteLine("horse at y {0:0.0}", horse.transform.position.y);
         boss.InitializeFight();
         Status("fight", boss);
@@ -68,9 +68,14 @@ static class Program
         Input.touches = new Touch[0];
     }
 
+    public static T[] Found<T>()
+    {
+        return Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
+    }
+
     public static scr_horse_player Horse()
     {
-        return Object.FindObjectsOfType(typeof(scr_horse_player)).Cast<scr_horse_player>().FirstOrDefault();
+        return Found<scr_horse_player>().FirstOrDefault();
     }
 
     public static tk2dAnimatedSprite Sprite(GameObject avatar, string path)
@@ -80,12 +85,12 @@ static class Program
 
     public static tk2dBaseSprite[] Countdowns()
     {
-        return Object.FindObjectsOfType(typeof(scr_countdown)).Select(c => ((scr_countdown)c).GetComponent<tk2dBaseSprite>()).ToArray();
+        return Found<scr_countdown>().Select(c => c.GetComponent<tk2dBaseSprite>()).ToArray();
     }
 
     public static string Clips()
     {
-        return string.Join(" ", Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>().Where(a => a.isPlaying && a.clip != null).Select(a => a.clip.name));
+        return string.Join(" ", Found<AudioSource>().Where(a => a.isPlaying && a.clip != null).Select(a => a.clip.name));
     }
 
     static void Status(string step, scr_bossManager boss)

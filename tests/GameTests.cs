@@ -1,7 +1,6 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
 
 // The stand-in engine is static.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -34,11 +33,6 @@ public class GameTests
         return boss;
     }
 
-    static T[] Found<T>()
-    {
-        return Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-    }
-
     [Fact]
     public void TitleAnimatesAndLoadsTheGame()
     {
@@ -59,7 +53,7 @@ public class GameTests
         gameInfo first = gameInfo.Instance;
         Application.LoadLevel("01-Game");
         Started();
-        Assert.Same(first, Found<gameInfo>().Single());
+        Assert.Same(first, Program.Found<gameInfo>().Single());
         Assert.False(Application.quitCalled);
         Input.keyDown = KeyCode.Escape;
         Engine.Frame(Program.Step);
@@ -71,7 +65,7 @@ public class GameTests
     {
         Started();
         scr_horseSpawner spawner = scr_horseSpawner.Instance;
-        scr_horse horse = Found<scr_horse>().Single();
+        scr_horse horse = Program.Found<scr_horse>().Single();
         Assert.Equal(spawner.spawnPoint.position.x, horse.transform.position.x);
         Assert.InRange(horse.transform.position.y, spawner.spawnPoint.position.y - spawner.yVariation, spawner.spawnPoint.position.y + spawner.yVariation);
         Assert.Same(spawner.horseParent, horse.transform.parent);
@@ -86,14 +80,14 @@ public class GameTests
         scr_bossManager boss = Started();
         int max = scr_horseSpawner.Instance.maxHorses;
         Program.Run(10f);
-        Assert.Equal(max, Found<scr_horse>().Length);
+        Assert.Equal(max, Program.Found<scr_horse>().Length);
         scr_horseSpawner.Instance.RemoveHorse();
         Program.Run(1.5f);
-        Assert.Equal(max + 1, Found<scr_horse>().Length);
+        Assert.Equal(max + 1, Program.Found<scr_horse>().Length);
         boss.InitializeFight();
         scr_horseSpawner.Instance.RemoveHorse();
         Program.Run(1.5f);
-        Assert.Equal(max + 1, Found<scr_horse>().Length);
+        Assert.Equal(max + 1, Program.Found<scr_horse>().Length);
     }
 
     [Fact]
