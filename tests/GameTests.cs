@@ -6,7 +6,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The jobs of shared/JOBS.md, on the start's scenes.
+/// The game's behaviour, run on the start's scenes.
 /// </summary>
 public class GameTests
 {
